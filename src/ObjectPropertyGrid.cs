@@ -709,6 +709,9 @@ namespace SOM2ViewerLib
         /// </summary>
         private void gridProperties1_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
+            // Mono's grid starts an edit on every double-click, whatever its EditMode says; that
+            // edit is dropped, so only this handler decides what the double-click does.
+            grid.CancelEdit();
             if (e.ColumnIndex != 1) grid.EndEdit();
             var val = grid.Rows[e.RowIndex].Cells[1].Value;
             if (val == null) return;
@@ -767,7 +770,7 @@ namespace SOM2ViewerLib
                                 // Stored so OnPopupKeyboardClosed can write the typed text back
                                 // into this cell.
                                 keyboardEventArgs = e;
-                                keyboard.Text = currentItem.GetValue(LastObject).ToString();
+                                keyboard.Text = val.ToString();
                                 // String properties get the alphabetical layout, and any other
                                 // System type gets the numeric layout.
                                 if (currentItem.PropertyType.Name == "String") keyboard.ShowDialog(enumKeyboardType.Alphabetical);
