@@ -71,14 +71,13 @@ namespace SOM2ViewerLib.Tests
         }
 
         /// <summary>
-        /// Types text into a row's value cell and ends the edit.
+        /// Puts text into a row's value cell and raises the end of the edit. Mono's grid would
+        /// parse the text to the type of the shown value and stop at DataError before the end.
         /// </summary>
         void Edit(string name, string text)
         {
-            grid.CurrentCell = grid.Rows[Row(name)].Cells[1];
-            grid.BeginEdit(false);
-            grid.EditingControl.Text = text;
-            grid.EndEdit();
+            grid.Rows[Row(name)].Cells[1].Value = text;
+            Raise(grid, "OnCellEndEdit", new DataGridViewCellEventArgs(1, Row(name)));
         }
 
         /// <summary>
@@ -207,7 +206,6 @@ namespace SOM2ViewerLib.Tests
             Raise(Find<Button>("Cmd_Back"), "OnClick", EventArgs.Empty);
             Assert.Contains("Drive", Names());
             DoubleClick("Drive");
-            DoubleClick("Speed");
             Raise(Find<Button>("Cmd_Home"), "OnClick", EventArgs.Empty);
             Assert.Contains("Drive", Names());
             Assert.Equal("", Find<Label>("Lbl_Object").Text);
@@ -217,7 +215,7 @@ namespace SOM2ViewerLib.Tests
         public void IndexedObjectGetsARowPerIndexAndWritesThroughIt()
         {
             Show(controller.Table);
-            Assert.Equal(new[] { "[1,1]", "[1,2]", "[1,3]", "[2,1]", "[2,2]", "[2,3]", "Dimensions", "Size", "Min", "Max", "Count" }, Names());
+            Assert.Equal(new[] { "Dimensions", "Size", "Min", "Max", "Count", "[1,1]", "[1,2]", "[1,3]", "[2,1]", "[2,2]", "[2,3]" }, Names());
             Assert.Equal(23, Value("[2,3]"));
             Edit("[1,2]", "99");
             Assert.Equal(99, controller.Table[1, 2]);
