@@ -76,8 +76,9 @@ namespace SOM2ViewerLib.Tests
         /// </summary>
         void Edit(string name, string text)
         {
-            grid.Rows[Row(name)].Cells[1].Value = text;
-            Raise(grid, "OnCellEndEdit", new DataGridViewCellEventArgs(1, Row(name)));
+            int row = Row(name);
+            grid.Rows[row].Cells[1].Value = text;
+            Raise(grid, "OnCellEndEdit", new DataGridViewCellEventArgs(1, row));
         }
 
         /// <summary>
