@@ -279,7 +279,7 @@ namespace SOM2ViewerLib
             // Each setting is pushed only when it has been given: a non-empty address, a unit id
             // of 0 or more, and a frame length above 0.
             if (!string.IsNullOrEmpty(IPAddress)) classObject.IPAddress = IPAddress;
-            if (_unitID >= 0) classObject.UnitID = (byte) _unitID;
+            if (_unitID >= 0) classObject.UnitID = (byte) Math.Min(_unitID, 255);
             if (_maximumFrameLenght > 0) classObject.MaximumFrameLength = _maximumFrameLenght;
 
             // Values outside the allowed ranges are reset: unit ids outside 0..255 become 255, and
@@ -292,6 +292,7 @@ namespace SOM2ViewerLib
 
             // The handler only stores the message and restarts its display timer; the label is
             // changed later by UpdateUI, called from Update.
+            classObject.OnError -= new class_ControllerCommunication.OnErrorEventHandler(UpdateErrorMsg);
             classObject.OnError += new class_ControllerCommunication.OnErrorEventHandler(UpdateErrorMsg);
 
             // This lets Update call the object's own Update before rereading values.
@@ -493,7 +494,7 @@ namespace SOM2ViewerLib
 
                     // Looks for an interface whose full name contains ".SOMM_IArray"; only then
                     // are the index bounds read from the object's Dimensions, Size, Min and Max
-                    // properties.
+                    // properties. An object that lacks one of them, or Count, gets no rows for the indexer.
                     Type iarray = null;
                     foreach(var iface in gridObject.GetType().GetInterfaces())
                     {
@@ -508,20 +509,20 @@ namespace SOM2ViewerLib
                     if(iarray != null)
                     {
                         PropertyInfo pinfo = gridObject.GetType().GetProperty("Dimensions");
-                        if (pinfo == null) break;
+                        if (pinfo == null) continue;
                         nDimensions = (int)pinfo.GetValue(gridObject);
                         pinfo = gridObject.GetType().GetProperty("Size");
-                        if (pinfo == null) break;
+                        if (pinfo == null) continue;
                         nSize = (int)pinfo.GetValue(gridObject);
                         pinfo = gridObject.GetType().GetProperty("Min");
-                        if (pinfo == null) break;
+                        if (pinfo == null) continue;
                         nMin = (int[])pinfo.GetValue(gridObject);
                         pinfo = gridObject.GetType().GetProperty("Max");
-                        if (pinfo == null) break;
+                        if (pinfo == null) continue;
                         nMax = (int[])pinfo.GetValue(gridObject);
                         pinfo = gridObject.GetType().GetProperty("Count");
-                        if (pinfo == null) break;
-                        nMax = (int[])pinfo.GetValue(gridObject);
+                        if (pinfo == null) continue;
+                        nCurrent = pinfo.GetValue(gridObject) as int[];
                         arrayOk = true;
                     }
 
@@ -692,7 +693,7 @@ namespace SOM2ViewerLib
                 {
                     object[] indexes = new object[itemO.Index.Length];
                     for (int i = 0; i < itemO.Index.Length; i++) indexes[i] = itemO.Index[i];
-                    currentItem.SetValue(LastObject, Convert.ChangeType(grid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value as string, currentItem.PropertyType), indexes);
+                    currentItem.SetValue(LastObject, Convert.ChangeType(grid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value, currentItem.PropertyType), indexes);
                 }
                 OnDataChanged?.Invoke();
             }
@@ -712,6 +713,7 @@ namespace SOM2ViewerLib
             // Mono's grid starts an edit on every double-click, whatever its EditMode says; that
             // edit is dropped, so only this handler decides what the double-click does.
             grid.CancelEdit();
+            if (e.RowIndex < 0) return;
             if (e.ColumnIndex != 1) grid.EndEdit();
             var val = grid.Rows[e.RowIndex].Cells[1].Value;
             if (val == null) return;

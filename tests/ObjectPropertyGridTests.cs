@@ -178,6 +178,10 @@ namespace SOM2ViewerLib.Tests
         public void DoubleClickFlipsABoolean()
         {
             Show(controller);
+            // A header double-click, which .NET raises with row -1; Mono's grid throws before it
+            // raises one, so the control's handler is called directly.
+            propertyGrid.GetType().GetMethod("gridProperties1_CellDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(propertyGrid, new object[] { grid, new DataGridViewCellEventArgs(1, -1) });
+            Assert.False(controller.Running);
             DoubleClick("Running");
             Assert.True(controller.Running);
         }
@@ -195,6 +199,25 @@ namespace SOM2ViewerLib.Tests
             Assert.Equal(SOMM_Mode.Automatic, controller.Mode);
             Assert.False(list.Visible);
             Assert.True(grid.Enabled);
+            IndexedModes modes = new IndexedModes();
+            Show(modes);
+            DoubleClick("[1]");
+            list.SelectedItem = SOMM_Mode.Off;
+            Assert.Null(MessageOf(() => Raise(list, "OnClick", EventArgs.Empty)));
+            Assert.Equal(SOMM_Mode.Off, modes.Modes[1]);
+        }
+
+        /// <summary>
+        /// An enum indexer without the SOMM_IArray interface.
+        /// </summary>
+        public class IndexedModes
+        {
+            public SOMM_Mode[] Modes = { SOMM_Mode.Manual, SOMM_Mode.Manual };
+            public SOMM_Mode this[int index]
+            {
+                get { return Modes[index]; }
+                set { Modes[index] = value; }
+            }
         }
 
         [Fact]
@@ -220,6 +243,24 @@ namespace SOM2ViewerLib.Tests
             Assert.Equal(23, Value("[2,3]"));
             Edit("[1,2]", "99");
             Assert.Equal(99, controller.Table[1, 2]);
+            Show(new ZeroBased());
+            Assert.Equal(new[] { "Dimensions", "Size", "Min", "Max", "Count", "[0]", "[1]" }, Names());
+        }
+
+        /// <summary>
+        /// A zero-based indexed object with indexes [0] and [1], so its Count differs from Max.
+        /// </summary>
+        public class ZeroBased : SOMM_IArray
+        {
+            public int Dimensions { get { return 1; } }
+            public int Size { get { return 2; } }
+            public int[] Min { get { return new int[] { 0 }; } }
+            public int[] Max { get { return new int[] { 1 }; } }
+            public int[] Count { get { return new int[] { 2 }; } }
+            public int this[int index]
+            {
+                get { return index; }
+            }
         }
 
         /// <summary>
