@@ -106,7 +106,7 @@ namespace SOM2ViewerLib
         /// Zero means Connect leaves the object's frame length alone; the constructor starts it at
         /// 120.
         /// </summary>
-        private int _maximumFrameLenght = 0;
+        private int _maximumFrameLength = 0;
         private object _selectedObject = null;
 
         public string dllFile
@@ -139,11 +139,11 @@ namespace SOM2ViewerLib
         {
             get
             {
-                return _maximumFrameLenght;
+                return _maximumFrameLength;
             }
             set
             {
-                _maximumFrameLenght = value;
+                _maximumFrameLength = value;
             }
         }
 
@@ -280,7 +280,7 @@ namespace SOM2ViewerLib
             // of 0 or more, and a frame length above 0.
             if (!string.IsNullOrEmpty(IPAddress)) classObject.IPAddress = IPAddress;
             if (_unitID >= 0) classObject.UnitID = (byte) Math.Min(_unitID, 255);
-            if (_maximumFrameLenght > 0) classObject.MaximumFrameLength = _maximumFrameLenght;
+            if (_maximumFrameLength > 0) classObject.MaximumFrameLength = _maximumFrameLength;
 
             // Values outside the allowed ranges are reset: unit ids outside 0..255 become 255, and
             // frame lengths outside 1..5000 become 120.
