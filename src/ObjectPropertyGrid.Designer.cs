@@ -113,8 +113,8 @@ namespace SOM2ViewerLib
             this.grid.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
             this.grid.Size = new System.Drawing.Size(722, 798);
             this.grid.TabIndex = 47;
-            this.grid.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.gridProperties1_CellDoubleClick);
-            this.grid.CellEndEdit += new System.Windows.Forms.DataGridViewCellEventHandler(this.gridProperties1_CellEndEdit);
+            this.grid.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.grid_CellDoubleClick);
+            this.grid.CellEndEdit += new System.Windows.Forms.DataGridViewCellEventHandler(this.grid_CellEndEdit);
             // 
             // Column1_Name
             // 

@@ -665,7 +665,7 @@ namespace SOM2ViewerLib
         /// Writes an edited cell back to LastObject. On any failure it shows a message naming the
         /// value and the row, and does not raise OnDataChanged.
         /// </summary>
-        private void gridProperties1_CellEndEdit(object sender, DataGridViewCellEventArgs e)
+        private void grid_CellEndEdit(object sender, DataGridViewCellEventArgs e)
         {
             try
             {
@@ -708,7 +708,7 @@ namespace SOM2ViewerLib
         /// System type is edited, and any other type is opened as a nested object. Null values do
         /// nothing.
         /// </summary>
-        private void gridProperties1_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
+        private void grid_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
             // Mono's grid starts an edit on every double-click, whatever its EditMode says; that
             // edit is dropped, so only this handler decides what the double-click does.
@@ -816,7 +816,7 @@ namespace SOM2ViewerLib
         {
             DataGridViewCellEventArgs arg = (DataGridViewCellEventArgs)lst_Enum.Tag; ;
             grid.Rows[arg.RowIndex].Cells[1].Value = lst_Enum.SelectedItem;
-            gridProperties1_CellEndEdit(this, arg);
+            grid_CellEndEdit(this, arg);
             lst_Enum.Visible = false;
             grid.Enabled = true;
         }
@@ -829,7 +829,7 @@ namespace SOM2ViewerLib
         {
             if (e.Canceled) return;
             grid.Rows[keyboardEventArgs.RowIndex].Cells[keyboardEventArgs.ColumnIndex].Value = e.Text;
-            gridProperties1_CellEndEdit(this, keyboardEventArgs);
+            grid_CellEndEdit(this, keyboardEventArgs);
         }
 
         /// <summary>

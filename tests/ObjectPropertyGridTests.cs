@@ -180,7 +180,7 @@ namespace SOM2ViewerLib.Tests
             Show(controller);
             // A header double-click, which .NET raises with row -1; Mono's grid throws before it
             // raises one, so the control's handler is called directly.
-            propertyGrid.GetType().GetMethod("gridProperties1_CellDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(propertyGrid, new object[] { grid, new DataGridViewCellEventArgs(1, -1) });
+            propertyGrid.GetType().GetMethod("grid_CellDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(propertyGrid, new object[] { grid, new DataGridViewCellEventArgs(1, -1) });
             Assert.False(controller.Running);
             DoubleClick("Running");
             Assert.True(controller.Running);
