@@ -255,16 +255,15 @@ namespace SOM2ViewerLib
                 }
                 // Exported types whose full name contains ".SOMM_" are skipped, and the first
                 // remaining one is created with its parameterless constructor.
-                System.Reflection.Assembly assembly = System.Reflection.Assembly.LoadFile(dllFile);
+                Assembly assembly = Assembly.LoadFile(dllFile);
                 Type[] exportedTypes = assembly.GetExportedTypes();
                 IEnumerable<Type> classTypes = exportedTypes.Where(x => !x.FullName.Contains(".SOMM_"));
                 if (classTypes.Count() == 0) return false;
                 classObjectType = classTypes.First();
                 try
                 {
-                    Type objectType = assembly.GetType(classObjectType.FullName);
                     LastName = classObjectType.Name;
-                    classObject = Activator.CreateInstance(objectType);
+                    classObject = Activator.CreateInstance(classObjectType);
                 }
                 catch (Exception ex)
                 {
@@ -459,9 +458,9 @@ namespace SOM2ViewerLib
                 var attributes = currentItem.GetCustomAttributes(typeof(BrowsableAttribute), false);
                 if (attributes.Any())
                 {
-                    BrowsableAttribute attr2 = (BrowsableAttribute)attributes.First();
-                    if (attr2 != null)
-                        if (!attr2.Browsable) continue;
+                    BrowsableAttribute browsable = (BrowsableAttribute)attributes.First();
+                    if (browsable != null)
+                        if (!browsable.Browsable) continue;
                 }
                 // For an indexed property the ToString text has a bracket after the name, e.g.
                 // "Int32 Item [Int32]"; such properties get one row per index instead of one plain
@@ -645,7 +644,7 @@ namespace SOM2ViewerLib
                 try {
                     if (itemO.Index == null)
                     {
-                        grid.Rows[row].Cells[1].Value = currentItem.GetValue(LastObject, null); ;
+                        grid.Rows[row].Cells[1].Value = currentItem.GetValue(LastObject, null);
                     }
                     else
                     {
@@ -814,7 +813,7 @@ namespace SOM2ViewerLib
         /// </summary>
         private void lst_Enum_Click(object sender, EventArgs e)
         {
-            DataGridViewCellEventArgs arg = (DataGridViewCellEventArgs)lst_Enum.Tag; ;
+            DataGridViewCellEventArgs arg = (DataGridViewCellEventArgs)lst_Enum.Tag;
             grid.Rows[arg.RowIndex].Cells[1].Value = lst_Enum.SelectedItem;
             grid_CellEndEdit(this, arg);
             lst_Enum.Visible = false;
